@@ -216,10 +216,10 @@ public class ChunkController : MonoBehaviour {
 		_trattore.gameObject.transform.position = posTrat;
 		// The lane spline's tangent at the slot gives the heading; the model is then turned -90
 		// degrees about up to face along the track.
-		Vector3 rot = this.splines[_lane].Velocity(points[rndPointTrattore]).normalized;
-		Debug.Log("ROT=" + rot);
+		Vector3 trattoreDir = this.splines[_lane].Velocity(points[rndPointTrattore]).normalized;
+		Debug.Log("ROT=" + trattoreDir);
 		
-		_trattore.gameObject.transform.localRotation = Quaternion.LookRotation(rot);
+		_trattore.gameObject.transform.localRotation = Quaternion.LookRotation(trattoreDir);
 		_trattore.gameObject.transform.RotateAround(Vector3.up, -90f * Mathf.Deg2Rad);
 		
 		trattoreGameUnityChunk = _trattore;

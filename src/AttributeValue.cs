@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class AttributeValue
+{
+	public float valueF;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class GuiState
+{
+	public Texture2D backGroundTexture;
+	public Material backGroundMaterial;
+	public Color backGroundColor;
+	public int backGroundBorderSize;
+	public Color textColor;
+	public float textHorizontalPadding;
+	public float textVerticalPadding;
+	public EvilGuiComponent.Align textVerticalAlign;
+	public EvilGuiComponent.Align textHorizontalAlign;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public abstract class State
+{
+	public StateManager myManager;
+	public abstract void update();
+	public abstract void resetState();
+	public abstract void onStateEnter();
+	public abstract void onStateExit();
+	public abstract void onStateAdded();
+}
