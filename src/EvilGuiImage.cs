@@ -1,7 +1,31 @@
+// Stands in for the image component of the game's in-house GUI framework (EvilGui), missing from the
+// first commit: a texture in a rect; a width or height of -1 follows the texture's aspect.
 using UnityEngine;
 using System.Collections.Generic;
 
 public class EvilGuiImage : EvilGuiComponent
 {
-	public static EvilGuiImage create(string name, Texture2D texture, float x, float y, float w, float h, EvilGuiComponent parentComponent, EvilGuiComponent.Align verticalAlign, EvilGuiComponent.Align horizontalAlign) { throw new System.NotImplementedException(); }
+	Texture2D texture;
+
+	public static EvilGuiImage create(string name, Texture2D texture, float x, float y, float w, float h, EvilGuiComponent parentComponent, EvilGuiComponent.Align verticalAlign, EvilGuiComponent.Align horizontalAlign)
+	{
+		GameObject thegui = new GameObject();
+		EvilGuiImage script = thegui.AddComponent<EvilGuiImage>();
+		script.setName(name);
+		script.texture = texture;
+		script.InitGui(x, y, w, h, verticalAlign, horizontalAlign);
+		script.attachTransform = script.transform;
+		script.register(parentComponent);
+		return script;
+	}
+
+	protected override void measure(float sx, float sy)
+	{
+		base.measure(sx, sy);
+		float aspect = texture == null ? 1f : texture.width / (float)texture.height;
+		if (w < 0)
+			rw = Mathf.RoundToInt(rh * aspect);
+		if (h < 0)
+			rh = Mathf.RoundToInt(rw / aspect);
+	}
 }

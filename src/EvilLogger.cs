@@ -1,7 +1,9 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public static class EvilLogger
 {
-	public static void log(string message) { throw new System.NotImplementedException(); }
+	public static void log(string message)
+	{
+		Debug.Log(message);
+	}
 }

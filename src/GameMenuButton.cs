@@ -1,7 +1,16 @@
+// Stands in for a menu entry of the game's missing GUI helpers: a label and its click handler (may be
+// null), drawn by SimpleGameMenu.
 using UnityEngine;
 using System.Collections.Generic;
 
 public class GameMenuButton
 {
-	public GameMenuButton(string label, EvilGuiComponent.EvilGuiEvent callback) { throw new System.NotImplementedException(); }
+	internal string label;
+	internal EvilGuiComponent.EvilGuiEvent callback;
+
+	public GameMenuButton(string label, EvilGuiComponent.EvilGuiEvent callback)
+	{
+		this.label = label;
+		this.callback = callback;
+	}
 }

@@ -1,16 +1,25 @@
 using UnityEngine;
-using System.Collections.Generic;
 
-public class GameOptions
+/// <summary>
+/// Settings the inspector held, as field initialisers. Pages under android_asset are in
+/// Resources/android_asset; the addresses are placeholders.
+/// </summary>
+public class GameOptions : MonoBehaviour
 {
-	public static GameOptions Self { get { throw new System.NotImplementedException(); } }
-	public float menuAppearTime;
-	public float menuAppearXDistance;
-	public float menuInterMenuDelay;
-	public float pointCountTime;
-	public float scoreToMoneyRatio;
-	public string velsavikWebsite;
-	public string velsavikAgroAppAndroid;
-	public string localMoreInfo;
-	public string disclaimer;
+	private static GameOptions self;
+	public static GameOptions Self { get { return self; } }
+	public float menuAppearTime = 0.6f;
+	public float menuAppearXDistance = 1f;
+	public float menuInterMenuDelay = 0.15f;
+	public float pointCountTime = 2f;
+	public float scoreToMoneyRatio = 100f;
+	public string velsavikWebsite = "http://www.example.com/";
+	public string velsavikAgroAppAndroid = "http://www.example.com/agroapp";
+	public string localMoreInfo = "moreinfo.html";
+	public string disclaimer = "disclaimer";
+
+	void Awake()
+	{
+		self = this;
+	}
 }

@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+/// <summary>
+/// A game unit made by GameUnitFactory: its object, its id in Units.json and its logic.
+/// </summary>
 public class GameUnit
 {
 	public GameObject gameObject;

@@ -1,7 +1,7 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 public enum GestureType
 {
 	Tap,
+	SwipeLeft,
+	SwipeRight,
+	SwipeUp,
 }

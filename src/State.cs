@@ -1,6 +1,6 @@
-using UnityEngine;
-using System.Collections.Generic;
-
+/// <summary>
+/// A state of a StateManager, which sets myManager when the state is added.
+/// </summary>
 public abstract class State
 {
 	public StateManager myManager;

@@ -1,7 +1,23 @@
 using UnityEngine;
-using System.Collections.Generic;
 
+/// <summary>
+/// Alternates two callbacks; the interval is in milliseconds, the frame delta in seconds.
+/// </summary>
 public class TimedExecution
 {
-	public void ToggleEvery(float interval, float deltaTime, System.Action on, System.Action off) { throw new System.NotImplementedException(); }
+	private float elapsed;
+	private bool isOn;
+
+	public void ToggleEvery(float interval, float deltaTime, System.Action on, System.Action off)
+	{
+		elapsed += deltaTime * 1000f;
+		if(elapsed < interval)
+			return;
+		elapsed -= interval;
+		isOn = !isOn;
+		if(isOn)
+			on();
+		else
+			off();
+	}
 }

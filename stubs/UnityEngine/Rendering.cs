@@ -1,17 +1,48 @@
+// Unity engine stand-in: rendering and animation holders. Nothing is drawn; they keep what the game
+// sets (camera, renderer/material properties, meshes, texture sizes, text meshes, which clip plays).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public sealed class Camera : Component
 	{
-		public static Camera main { get { throw new System.NotImplementedException(); } }
-		public float orthographicSize { set { throw new System.NotImplementedException(); } }
+		public bool orthographic;
+		public float orthographicSize = 5f;
+		public float fieldOfView = 60f;
+
+		// The first camera on an active live object tagged "MainCamera".
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject g in PlayerLoop.objects)
+					if (!g.destroyed && g.tag == "MainCamera" && g.activeInHierarchy && g.GetComponent<Camera>() != null)
+						return g.GetComponent<Camera>();
+				return null;
+			}
+		}
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled { set { throw new System.NotImplementedException(); } }
-		public Material material { get { throw new System.NotImplementedException(); } set { throw new System.NotImplementedException(); } }
+		bool _enabled = true;
+		Material mat;
+
+		public bool enabled { get { return _enabled; } set { _enabled = value; } }
+
+		// Per-renderer instance: an assigned material is copied, so the shared one never changes.
+		public Material material
+		{
+			get { return mat ?? (mat = new Material()); }
+			set { mat = value is null ? null : new Material(value); }
+		}
+
+		internal override void CopyState(Component source)
+		{
+			Renderer r = (Renderer)source;
+			_enabled = r._enabled;
+			material = r.mat;
+		}
 	}
 
 	public class MeshRenderer : Renderer
@@ -20,65 +51,184 @@ namespace UnityEngine
 
 	public sealed class MeshFilter : Component
 	{
-		public Mesh mesh { get { throw new System.NotImplementedException(); } }
+		Mesh _mesh;
+		public Mesh mesh { get { return _mesh ?? (_mesh = new Mesh()); } set { _mesh = value; } }
 	}
 
 	public sealed class Mesh : Object
 	{
-		public Vector3[] vertices { set { throw new System.NotImplementedException(); } }
-		public Vector2[] uv { set { throw new System.NotImplementedException(); } }
-		public int[] triangles { set { throw new System.NotImplementedException(); } }
-		public void Clear() { throw new System.NotImplementedException(); }
+		public Vector3[] vertices { get; set; } = new Vector3[0];
+		public Vector2[] uv { get; set; } = new Vector2[0];
+		public int[] triangles { get; set; } = new int[0];
+
+		public void Clear()
+		{
+			vertices = new Vector3[0];
+			uv = new Vector2[0];
+			triangles = new int[0];
+		}
 	}
 
 	public class Material : Object
 	{
-		public Color color { set { throw new System.NotImplementedException(); } }
-		public void SetColor(string propertyName, Color color) { throw new System.NotImplementedException(); }
-		public Color GetColor(string propertyName) { throw new System.NotImplementedException(); }
-		public void SetFloat(string propertyName, float value) { throw new System.NotImplementedException(); }
-		public void SetTexture(string propertyName, Texture2D texture) { throw new System.NotImplementedException(); }
+		Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		Dictionary<string, float> floats = new Dictionary<string, float>();
+		Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D>();
+
+		internal Material() { name = "Default-Material"; }
+
+		public Material(Material source)
+		{
+			name = source.name;
+			colors = new Dictionary<string, Color>(source.colors);
+			floats = new Dictionary<string, float>(source.floats);
+			textures = new Dictionary<string, Texture2D>(source.textures);
+		}
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture2D mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
+
+		// Unset colours read as the shaders' usual default, white.
+		public Color GetColor(string propertyName)
+		{
+			Color c;
+			return colors.TryGetValue(propertyName, out c) ? c : Color.white;
+		}
+
+		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
+
+		public float GetFloat(string propertyName)
+		{
+			float f;
+			return floats.TryGetValue(propertyName, out f) ? f : 0f;
+		}
+
+		public void SetTexture(string propertyName, Texture2D texture) { textures[propertyName] = texture; }
+
+		public Texture2D GetTexture(string propertyName)
+		{
+			Texture2D t;
+			return textures.TryGetValue(propertyName, out t) ? t : null;
+		}
 	}
 
 	public class Texture2D : Object
 	{
-		public int width { get { throw new System.NotImplementedException(); } }
-		public int height { get { throw new System.NotImplementedException(); } }
+		int w, h;
+
+		internal Texture2D(string path, int width, int height)
+		{
+			name = path;
+			w = width;
+			h = height;
+		}
+
+		public int width { get { return w; } }
+		public int height { get { return h; } }
 	}
 
 	public sealed class TextMesh : Component
 	{
+		public string text = "";
+		public int fontSize;
+		public float characterSize = 1f;
+		public Color color = Color.white;
 	}
 
+	// No clip data exists: states are kept for the clip names listed in `clips`, and `playing` tells
+	// which one plays. A clip never ends by itself, so a clip queued behind a playing one never starts.
 	public sealed class Animation : Component
 	{
-		public AnimationState this[string name] { get { throw new System.NotImplementedException(); } }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { throw new System.NotImplementedException(); }
-		public bool Play(string animation) { throw new System.NotImplementedException(); }
-		public bool Play(string animation, AnimationPlayMode mode) { throw new System.NotImplementedException(); }
+		public List<string> clips = new List<string>();
+		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+
+		// Stand-in read-out: the clip now playing ("" when none).
+		public string playing { get; private set; } = "";
+
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s;
+				if (!states.TryGetValue(name, out s) && clips.Contains(name))
+					states[name] = s = new AnimationState(name);
+				return s;
+			}
+		}
+
+		public bool Play(string animation)
+		{
+			AnimationState s = this[animation];
+			if (s == null)
+				return false;
+			foreach (AnimationState o in states.Values)
+				if (o != s && o.layer == s.layer)
+					o.enabled = false;
+			s.enabled = true;
+			s.time = 0;
+			playing = animation;
+			return true;
+		}
+
+		public bool Play(string animation, AnimationPlayMode mode)
+		{
+			if (mode != AnimationPlayMode.Queue || !IsPlaying(playing))
+				return Play(animation);
+			return this[animation] != null;
+		}
+
+		public void CrossFade(string animation, float fadeLength, PlayMode mode)
+		{
+			if (mode == PlayMode.StopAll)
+				Stop();
+			Play(animation);
+		}
+
+		public void Stop()
+		{
+			foreach (AnimationState s in states.Values)
+				s.enabled = false;
+			playing = "";
+		}
+
+		public bool IsPlaying(string name)
+		{
+			AnimationState s;
+			return name != null && states.TryGetValue(name, out s) && s.enabled;
+		}
 	}
 
 	public sealed class AnimationState
 	{
-		public WrapMode wrapMode { set { throw new System.NotImplementedException(); } }
-		public int layer { set { throw new System.NotImplementedException(); } }
-		public float speed { set { throw new System.NotImplementedException(); } }
+		internal AnimationState(string name) { this.name = name; }
+		public string name { get; private set; }
+		public WrapMode wrapMode { get; set; }
+		public int layer { get; set; }
+		public float speed { get; set; } = 1f;
+		public float time { get; set; }
+		public bool enabled { get; set; }
 	}
 
 	public enum WrapMode
 	{
-		Loop,
+		Default = 0,
+		Once = 1,
+		Loop = 2,
+		PingPong = 4,
+		ClampForever = 8,
 	}
 
 	public enum PlayMode
 	{
-		StopSameLayer,
+		StopSameLayer = 0,
+		StopAll = 4,
 	}
 
 	public enum AnimationPlayMode
 	{
-		Stop,
-		Queue,
+		Stop = 0,
+		Queue = 1,
+		Mix = 2,
 	}
-
 }
