@@ -78,7 +78,7 @@ public class GamePlayManager : MonoBehaviour {
 	public static int difficultyIndex;
 	public static float culturaTimeout, levelTimeout;
 	public static bool active;
-	public static string playerTypeName;
+	public static string playerTypeName = "FarmerGirl3";
 	public float levelChangeTime, culturaChangeTime;
 	
 	public static int resistenceSteps = 2;

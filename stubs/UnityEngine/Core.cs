@@ -343,6 +343,8 @@ namespace UnityEngine
 	{
 		public const float deltaTime = 1f / 30f;
 		public static bool quitRequested;
+		// Exceptions printed since the last Reset (Unity logs them and goes on; tests read this).
+		public static int exceptions;
 		internal static int frameCount;
 		internal static bool loadingAsset;
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -364,6 +366,7 @@ namespace UnityEngine
 			pending.Clear();
 			frameCount = 0;
 			quitRequested = false;
+			exceptions = 0;
 			loadingAsset = false;
 			Input.Reset();
 			Triggers.touching.Clear();
@@ -478,6 +481,7 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
+				PlayerLoop.exceptions++;
 				Console.WriteLine("Exception in " + type.Name + "." + name + ": " + e.InnerException);
 			}
 			catch (ArgumentException e)
