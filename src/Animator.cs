@@ -44,8 +44,6 @@ public class Animator : MonoBehaviour {
 	public void jumpToTrattore()
 	{		
 		Debug.Log("ANIM: jumptotrattore");
-		// Run speed is reset to 1 because the dismount plays it at -1.
-		anim["run_weapon"].speed = 1f;
 		anim.CrossFade("jump_mount",0.3f,PlayMode.StopSameLayer);
 	}
 	
@@ -84,9 +82,6 @@ public class Animator : MonoBehaviour {
 	{
 		
 		Debug.Log("ANIM: jumpofftrattore queue jump -> run");
-		// The run clip is given a speed of -1 before the mount clip plays, with the run clip
-		// queued after it.
-		anim["run_weapon"].speed = -1f;
 		anim.Play("jump_mount");
 		anim.Play("run_weapon",AnimationPlayMode.Queue);
 	}

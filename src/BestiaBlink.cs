@@ -14,13 +14,12 @@ public class BestiaBlink : MonoBehaviour {
 
     // Use this for initialization
 	void Start () {
-      
+        myMat = renderer.material;
     }
 
     public void SetNewColor(Color _color)
     {
-        // The shader is only updated when the colour changes. myMat must be assigned before this
-        // is called.
+        // The shader is only updated when the colour changes.
         if (_color != currentColor) {
             currentColor = _color;
             myMat.SetColor("_NewColor", currentColor);

@@ -228,7 +228,7 @@ public class EvilGuiText : EvilGuiComponent
                 this.unfocus(panelScript);
                 this.dispatchEvent("onPressEnter", Vector3.zero, this);
             }
-            else if (actual.Length <= maxChars)
+            else if (actual.Length < maxChars)
             {
                 actual += c;
             }

@@ -85,6 +85,7 @@ public class GamePlayManager : MonoBehaviour {
 	public static Dictionary<string, Dictionary<string, int>> resistenze;
 	public static GameObject menuTrack;
 	public static StateManager inGameManager;
+	protected static EvilGuiLabel scoreLabel, sustainabilityLabel;
 	protected static GamePlayManager _self;
 	
 	private Dictionary<string, float> timer = new Dictionary<string, float>();
@@ -167,9 +168,8 @@ public class GamePlayManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Returns a damage multiplier in 0.3..1. It drops below 1 only for the weapon with the
-	/// strictly highest count, once that count exceeds resistenceSteps. max2 holds the previous
-	/// running maximum, not always the true second-highest count, so the result depends on
-	/// dictionary order. Example: counts 8 and 3 give 1/((8-3)/5) = 1, no effect; 8 and 0 give
+	/// strictly highest count, once that count exceeds resistenceSteps, by its lead over the
+	/// second-highest count. Example: counts 8 and 3 give 1/((8-3)/5) = 1, no effect; 8 and 0 give
 	/// 1/(8/5) = 0.625.
 	/// </summary>
 	public static float isResistant(string enemyID, string weaponID)
@@ -193,6 +193,8 @@ public class GamePlayManager : MonoBehaviour {
 				target = kv.Key;
 				max = kv.Value;
 			}
+			else if (kv.Value > max2)
+				max2 = kv.Value;
 		}
 		
 		if (target == weaponID && max > resistenceSteps)
@@ -225,6 +227,8 @@ public class GamePlayManager : MonoBehaviour {
 				target = kv.Key;
 				max = kv.Value;
 			}
+			else if (kv.Value > max2)
+				max2 = kv.Value;
 		}
 		
 		if (max > resistenceSteps && target != string.Empty)
@@ -416,6 +420,49 @@ public class GamePlayManager : MonoBehaviour {
 	public static void createInGameGui()
 	{
 		CatalogManager catalog = CatalogManager.Self;
+		scoreLabel = inGameLabel("score", string.Empty, 0.02f, EvilGuiComponent.Align.Top, EvilGuiComponent.Align.Left);
+		sustainabilityLabel = inGameLabel("sustainability", string.Empty, 0.02f, EvilGuiComponent.Align.Top, EvilGuiComponent.Align.Right);
+		inGameLabel("exit", catalog["GAME_EXIT"], 0, EvilGuiComponent.Align.Top, EvilGuiComponent.Align.Middle).registerDelegate("onMouseUp", exit_CB);
+		float x = 0.02f;
+		// Each button is named after its weapon, which weapon_CB reads back.
+		foreach(string weapon in PlayerProfileManager.currentPlayer.inventory["Weapons"].items)
+		{
+			inGameLabel(weapon, weapon, x, EvilGuiComponent.Align.Bottom, EvilGuiComponent.Align.Left).registerDelegate("onMouseUp", weapon_CB);
+			x += 0.19f;
+		}
+	}
+	
+	static EvilGuiLabel inGameLabel(string name, string text, float x, EvilGuiComponent.Align verticalAlign, EvilGuiComponent.Align horizontalAlign)
+	{
+		EvilGuiLabel lb = EvilGuiLabel.create("GAME." + name, text, x, 0.03f, null, verticalAlign, horizontalAlign);
+		lb.setCoordsType(EvilGuiComponent.CoordsType.Relative);
+		lb.setSkin("GAME_MenuButton");
+		lb.setFontSize(0.06f);
+		return lb;
+	}
+	
+	/// <summary>
+	/// Hits every live insect once: a resisted weapon does less than the 1 point of damage.
+	/// </summary>
+	public static void weapon_CB( Vector3 pos, EvilGuiComponent source )
+	{
+		string weaponID = source.name.Substring("GAME.".Length);
+		foreach(EnemyClass insect in FindObjectsOfType(typeof(EnemyClass)))
+		{
+			if (!insect.active)
+			continue;
+			string insectID = insect.connector.gameUnit.gameUnitID;
+			addHit(insectID, weaponID);
+			AttributeValue life = insect.connector["Attributes"]["Life"];
+			life.valueF -= isResistant(insectID, weaponID);
+			if (life.valueF > 0)
+			{
+				insect.hit();
+				continue;
+			}
+			playerClass.bonus(insect.connector.gameUnit);
+			insect.die(true);
+		}
 	}
 	
 	public static void exit_CB( Vector3 pos, EvilGuiComponent source )
@@ -437,6 +484,12 @@ public class GamePlayManager : MonoBehaviour {
 		return;
 		
 		spawnInsects();
+		
+		if (scoreLabel != null)
+		{
+			scoreLabel.setText(CatalogManager.Self["GAMEOVER_SCORE"] + ": " + PlayerProfileManager.currentPlayer.playerStats["Resources"]["Score"].valueF.ToString("0"));
+			sustainabilityLabel.setText(CatalogManager.Self["GAME_SUSTAINABILITY"] + ": " + playerClass.sustainabilityValue.ToString("0"));
+		}
 		
 		levelTimeout -= Time.deltaTime;
 		culturaTimeout -= Time.deltaTime;
@@ -480,9 +533,8 @@ public class GamePlayManager : MonoBehaviour {
 			
 			if (timer[inf.insectID] <= 0)
 			{
-				// Random.Range is evaluated again on every pass of the loop test, so the batch
-				// size is not a single draw.
-				for(int i=0; i<UnityEngine.Random.Range(inf.insectsMin, inf.insectsMax); i++)
+				int batch = UnityEngine.Random.Range(inf.insectsMin, inf.insectsMax);
+				for(int i=0; i<batch; i++)
 				{
 					GameUnit go = GameUnitFactory.instantiateGameUnit(inf.insectID);
 					go.gameObject.GetComponent<EnemyClass>().spawn();

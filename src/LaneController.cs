@@ -800,15 +800,17 @@ public class LaneController : MonoBehaviour
             GameUnitFactory.freeGameUnit(g);
         }
         
-        // The tractor unit is not freed while the player rides it; the field is cleared only when
-        // the unit is freed here.
+        // The tractor unit is not freed while the player rides it (destroyTrattore frees it then).
+        // Either way the chunk lets go of it and of its fruit: the pools hand those units out again.
         if(_cdata.cc.trattoreGameUnityChunk != null && GamePlayManager.playerClass.onTrattore == false)
         {
             GameUnitFactory.freeGameUnit(_cdata.cc.trattoreGameUnityChunk);
 
             trattoreGameUnitLaneController = null;
         }
+        _cdata.cc.trattoreGameUnityChunk = null;
 
+        _cdata.cc.instantiatedFruit.Clear();
         _cdata.cc.instantiatedLeftObstacles.Clear();
         _cdata.cc.instantiatedCenterObstacles.Clear();
         _cdata.cc.instantiatedRightObstacles.Clear();        
@@ -878,11 +880,11 @@ public class LaneController : MonoBehaviour
             fruitRarity_0_n         = GamePlayManager.currentDifficulty.fruitRarity_0_n;
             spawnTrattore           = false;
             
-            // A tractor spawns only if none is active and the spawn timer has passed; the alive
-            // timer restarts here.
+            // A tractor spawns only if none is active and the spawn timer has passed; both timers
+            // restart here.
             if(trattoreSpawnElapsed > GamePlayManager.currentDifficulty.spawnTrattoreTime && trattoreGameUnitLaneController == null)
         {
-            spawnTrattore = true; trattoreAliveElapsed = 0f;}
+            spawnTrattore = true; trattoreAliveElapsed = 0f; trattoreSpawnElapsed = 0f;}
                 
             // -1 means no tractor lane; otherwise a random lane 0..2 is passed to all three calls
             // below.

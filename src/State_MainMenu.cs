@@ -50,7 +50,12 @@ public class State_MainMenu : State
 		
 		
 		EvilLogger.log("Entering 'State_MainMenu' State");
-		// Create Demo Mode
+		// Create Demo Mode, in place of one an earlier visit left running (Options and Credits keep it)
+		if (GamePlayManager.menuTrack != null)
+		{
+			GamePlayManager.menuTrack.GetComponentInChildren<LaneController>().TearDown();
+			Object.Destroy(GamePlayManager.menuTrack);
+		}
 		demoBlueprint = Resources.Load("DemoMode", typeof(GameObject)) as GameObject;
 		demo = Object.Instantiate(demoBlueprint, Vector3.zero, Quaternion.identity) as GameObject;
 		demo.GetComponentInChildren<LaneController>().SetPlayerOffset(0.015f);

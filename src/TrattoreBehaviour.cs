@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// On the tractor prefab (its collider on a child, as ObstacleBehaviour expects): while the player
-/// rides it, an obstacle it runs into gets OnTriggerEnterEx(the tractor's collider).
+/// rides it, an obstacle it runs into gets OnTriggerEnterEx(the tractor's collider); it blinks as its
+/// life ends.
 /// </summary>
 public class TrattoreBehaviour : MonoBehaviour
 {
@@ -11,6 +12,17 @@ public class TrattoreBehaviour : MonoBehaviour
 	/// How far the rider is raised above the lane.
 	/// </summary>
 	public float seatHeight = 1f;
+	
+	/// <summary>
+	/// Blinks (shown and hidden every 0.2 s) while the lane controller says its life is ending.
+	/// </summary>
+	void Update()
+	{
+		LaneController lc = GamePlayManager.gameLaneController;
+		bool shown = lc == null || !lc.isFuckingBlinking || Time.time % 0.4f < 0.2f;
+		foreach (Renderer r in GetComponentsInChildren<Renderer>())
+			r.enabled = shown;
+	}
 	
 	void OnTriggerEnter(Collider other)
 	{

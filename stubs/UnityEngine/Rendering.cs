@@ -137,22 +137,41 @@ namespace UnityEngine
 	}
 
 	// No clip data exists: states are kept for the clip names listed in `clips`, and `playing` tells
-	// which one plays. A clip never ends by itself, so a clip queued behind a playing one never starts.
+	// which one plays. An entry "name:seconds" gives its clip a length: a clip queued behind it starts
+	// once it has run that long (at its speed). A clip without one never ends, nor does its queue start.
 	public sealed class Animation : Component
 	{
 		public List<string> clips = new List<string>();
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		string current = "", queued;
+		float started;
 
 		// Stand-in read-out: the clip now playing ("" when none).
-		public string playing { get; private set; } = "";
+		public string playing
+		{
+			get
+			{
+				AnimationState s;
+				if (queued != null && states.TryGetValue(current, out s) && s.length > 0 && (Time.time - started) * Mathf.Abs(s.speed) >= s.length)
+				{
+					s.enabled = false;
+					string next = queued;
+					queued = null;
+					Play(next);
+				}
+				return current;
+			}
+		}
 
 		public AnimationState this[string name]
 		{
 			get
 			{
 				AnimationState s;
-				if (!states.TryGetValue(name, out s) && clips.Contains(name))
-					states[name] = s = new AnimationState(name);
+				if (!states.TryGetValue(name, out s))
+					foreach (string c in clips)
+						if (c == name || c.StartsWith(name + ":"))
+							states[name] = s = new AnimationState(name) { length = c == name ? 0 : float.Parse(c.Substring(name.Length + 1), System.Globalization.CultureInfo.InvariantCulture) };
 				return s;
 			}
 		}
@@ -167,7 +186,8 @@ namespace UnityEngine
 					o.enabled = false;
 			s.enabled = true;
 			s.time = 0;
-			playing = animation;
+			current = animation;
+			started = Time.time;
 			return true;
 		}
 
@@ -175,7 +195,10 @@ namespace UnityEngine
 		{
 			if (mode != AnimationPlayMode.Queue || !IsPlaying(playing))
 				return Play(animation);
-			return this[animation] != null;
+			bool known = this[animation] != null;
+			if (known)
+				queued = animation;
+			return known;
 		}
 
 		public void CrossFade(string animation, float fadeLength, PlayMode mode)
@@ -189,7 +212,8 @@ namespace UnityEngine
 		{
 			foreach (AnimationState s in states.Values)
 				s.enabled = false;
-			playing = "";
+			current = "";
+			queued = null;
 		}
 
 		public bool IsPlaying(string name)
@@ -206,6 +230,7 @@ namespace UnityEngine
 		public WrapMode wrapMode { get; set; }
 		public int layer { get; set; }
 		public float speed { get; set; } = 1f;
+		public float length { get; internal set; }
 		public float time { get; set; }
 		public bool enabled { get; set; }
 	}
