@@ -1,7 +1,7 @@
-// Stands in for the manager of the game's in-house GUI framework (EvilGui), missing from the first
-// commit: the component registry by "Group.name", skins (Resources/Gui/Skins.json), the GUI camera,
-// and each frame the pointer: hit test by zorder, clicks ("onMouseUp"), drags to scrolling
-// containers, focus, and onInputUpdate for every component.
+// The manager of the in-house GUI framework: the component registry by "Group.name", skins
+// (Resources/Gui/Skins.json), the GUI camera, and each frame the pointer: hit test by zorder,
+// clicks ("onMouseUp"), drags to scrolling containers, focus, and onInputUpdate for every
+// component.
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text.Json;

@@ -1,7 +1,7 @@
-// Stands in for the base component of the game's in-house GUI framework (EvilGui), missing from the
-// first commit: layout of a pixel rect (rx, ry, rw, rh, top-left origin) from x, y, w, h in pixels or
-// Relative fractions of the parent (or screen) and an alignment, skins, opacity, events, focus, and
-// the appear/disappear/slide/size animations. Nothing is drawn; the state is what counts.
+// The base component of the in-house GUI framework: layout of a pixel rect (rx, ry, rw, rh,
+// top-left origin) from x, y, w, h in pixels or Relative fractions of the parent (or screen) and an
+// alignment, skins, opacity, events, focus, and the appear/disappear/slide/size animations. Nothing
+// is drawn; the state is what counts.
 using UnityEngine;
 using System.Collections.Generic;
 

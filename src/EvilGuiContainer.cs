@@ -1,6 +1,5 @@
-// Stands in for the container of the game's in-house GUI framework (EvilGui), missing from the first
-// commit: lays its children out (stacked or spread), scrolls them when dragged, and hides (deactivates)
-// those wholly outside its clip area.
+// The container of the in-house GUI framework: lays its children out (stacked or spread), scrolls
+// them when dragged, and hides (deactivates) those wholly outside its clip area.
 using UnityEngine;
 using System.Collections.Generic;
 

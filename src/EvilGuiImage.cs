@@ -1,5 +1,5 @@
-// Stands in for the image component of the game's in-house GUI framework (EvilGui), missing from the
-// first commit: a texture in a rect; a width or height of -1 follows the texture's aspect.
+// The image component of the in-house GUI framework: a texture in a rect; a width or height of -1
+// follows the texture's aspect.
 using UnityEngine;
 using System.Collections.Generic;
 

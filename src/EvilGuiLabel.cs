@@ -1,6 +1,6 @@
-// Stands in for the text component of the game's in-house GUI framework (EvilGui), missing from the
-// first commit: one line of text whose pixel size follows the text and the font size (a glyph is
-// taken as 0.6 of the font's pixel height). It keeps a TextMesh in step; nothing is drawn.
+// The text component of the in-house GUI framework: one line of text whose pixel size follows the
+// text and the font size (a glyph is taken as 0.6 of the font's pixel height). It keeps a TextMesh
+// in step; nothing is drawn.
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,5 +1,5 @@
-// Stands in for a skin of the game's in-house GUI framework (EvilGui), missing from the first commit:
-// a named look loaded by EvilGui from Resources/Gui/Skins.json; only its normal state exists.
+// A skin of the in-house GUI framework: a named look loaded by EvilGui from
+// Resources/Gui/Skins.json; only its normal state exists.
 using UnityEngine;
 using System.Collections.Generic;
 

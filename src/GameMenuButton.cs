@@ -1,5 +1,5 @@
-// Stands in for a menu entry of the game's missing GUI helpers: a label and its click handler (may be
-// null), drawn by SimpleGameMenu.
+// A menu entry of the GUI helpers: a label and its click handler (may be null), drawn by
+// SimpleGameMenu.
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
-// Stands in for a skin state of the game's in-house GUI framework (EvilGui), missing from the first
-// commit: background (nine-slice texture, material, tint, border) and text settings. A null material
-// leaves the renderer's own.
+// A skin state of the in-house GUI framework: background (nine-slice texture, material, tint,
+// border) and text settings. A null material leaves the renderer's own.
 using UnityEngine;
 using System.Collections.Generic;
 

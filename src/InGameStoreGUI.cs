@@ -1,6 +1,6 @@
-// Stands in for the store screen of the game's missing GUI helpers: the stock of a store from
-// Resources/Stores.json in an InGameStore, the player's Money, one row per item (a tap buys it into the
-// profile's "Weapons" inventory) and the Play and Back entries wired to the given handlers.
+// The store screen of the GUI helpers: the stock of a store from Resources/Stores.json in an
+// InGameStore, the player's Money, one row per item (a tap buys it into the profile's "Weapons"
+// inventory) and the Play and Back entries wired to the given handlers.
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text.Json;

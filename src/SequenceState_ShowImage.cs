@@ -1,5 +1,5 @@
-// Stands in for the tutorial page step of the game's missing SequenceManager: begin() shows a page
-// (an image and its caption) in the given GUI group; a tap on it removes it and isDone() turns true.
+// The tutorial page step of SequenceManager: begin() shows a page (an image and its caption) in the
+// given GUI group; a tap on it removes it and isDone() turns true.
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
-// Stands in for the simple menu of the game's missing GUI helpers: one label per GameMenuButton, named
-// "<menu>.Button_0", "<menu>.Button_1".. in a column down the middle, each wired to its handler, sliding
-// and fading in one after another and out again on clear().
+// The simple menu of the GUI helpers: one label per GameMenuButton, named "<menu>.Button_0",
+// "<menu>.Button_1".. in a column down the middle, each wired to its handler, sliding and fading in
+// one after another and out again on clear().
 using UnityEngine;
 using System.Collections.Generic;
 

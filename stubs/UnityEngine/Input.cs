@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down && !wasDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !down && wasDown; }
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 		public static string inputString { get { return typed; } }
 

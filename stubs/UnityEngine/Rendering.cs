@@ -6,9 +6,7 @@ namespace UnityEngine
 {
 	public sealed class Camera : Component
 	{
-		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 
 		// The first camera on an active live object tagged "MainCamera".
 		public static Camera main
@@ -86,7 +84,6 @@ namespace UnityEngine
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture2D mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
 
 		// Unset colours read as the shaders' usual default, white.
@@ -98,19 +95,7 @@ namespace UnityEngine
 
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
 
-		public float GetFloat(string propertyName)
-		{
-			float f;
-			return floats.TryGetValue(propertyName, out f) ? f : 0f;
-		}
-
 		public void SetTexture(string propertyName, Texture2D texture) { textures[propertyName] = texture; }
-
-		public Texture2D GetTexture(string propertyName)
-		{
-			Texture2D t;
-			return textures.TryGetValue(propertyName, out t) ? t : null;
-		}
 	}
 
 	public class Texture2D : Object
@@ -132,7 +117,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public int fontSize;
-		public float characterSize = 1f;
 		public Color color = Color.white;
 	}
 
@@ -171,7 +155,7 @@ namespace UnityEngine
 				if (!states.TryGetValue(name, out s))
 					foreach (string c in clips)
 						if (c == name || c.StartsWith(name + ":"))
-							states[name] = s = new AnimationState(name) { length = c == name ? 0 : float.Parse(c.Substring(name.Length + 1), System.Globalization.CultureInfo.InvariantCulture) };
+							states[name] = s = new AnimationState { length = c == name ? 0 : float.Parse(c.Substring(name.Length + 1), System.Globalization.CultureInfo.InvariantCulture) };
 				return s;
 			}
 		}
@@ -225,8 +209,6 @@ namespace UnityEngine
 
 	public sealed class AnimationState
 	{
-		internal AnimationState(string name) { this.name = name; }
-		public string name { get; private set; }
 		public WrapMode wrapMode { get; set; }
 		public int layer { get; set; }
 		public float speed { get; set; } = 1f;
@@ -237,11 +219,7 @@ namespace UnityEngine
 
 	public enum WrapMode
 	{
-		Default = 0,
-		Once = 1,
 		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8,
 	}
 
 	public enum PlayMode
@@ -254,6 +232,5 @@ namespace UnityEngine
 	{
 		Stop = 0,
 		Queue = 1,
-		Mix = 2,
 	}
 }
