@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Catmull-Rom spline through the given points (first and last duplicated as end controls), so it

@@ -1,7 +1,6 @@
 // The container of the in-house GUI framework: lays its children out (stacked or spread), scrolls
 // them when dragged, and hides (deactivates) those wholly outside its clip area.
 using UnityEngine;
-using System.Collections.Generic;
 
 public class EvilGuiContainer : EvilGuiComponent
 {

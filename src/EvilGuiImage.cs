@@ -1,7 +1,6 @@
 // The image component of the in-house GUI framework: a texture in a rect; a width or height of -1
 // follows the texture's aspect.
 using UnityEngine;
-using System.Collections.Generic;
 
 public class EvilGuiImage : EvilGuiComponent
 {

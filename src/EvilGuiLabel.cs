@@ -2,7 +2,6 @@
 // text and the font size (a glyph is taken as 0.6 of the font's pixel height). It keeps a TextMesh
 // in step; nothing is drawn.
 using UnityEngine;
-using System.Collections.Generic;
 
 public class EvilGuiLabel : EvilGuiComponent
 {

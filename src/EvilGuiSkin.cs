@@ -1,7 +1,5 @@
 // A skin of the in-house GUI framework: a named look loaded by EvilGui from
 // Resources/Gui/Skins.json; only its normal state exists.
-using UnityEngine;
-using System.Collections.Generic;
 
 public class EvilGuiSkin
 {

@@ -1,7 +1,5 @@
 // A menu entry of the GUI helpers: a label and its click handler (may be null), drawn by
 // SimpleGameMenu.
-using UnityEngine;
-using System.Collections.Generic;
 
 public class GameMenuButton
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// A game unit made by GameUnitFactory: its object, its id in Units.json and its logic.

@@ -1,7 +1,6 @@
 // A skin state of the in-house GUI framework: background (nine-slice texture, material, tint,
 // border) and text settings. A null material leaves the renderer's own.
 using UnityEngine;
-using System.Collections.Generic;
 
 public class GuiState
 {

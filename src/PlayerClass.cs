@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// The player unit: idle and run, the run's sustainability, score bonuses, swipes to the lane

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// The logic side of a GameUnit: pause stops its scripts, tearDown unlinks the unit from its object.

@@ -1,7 +1,5 @@
 // The tutorial page step of SequenceManager: begin() shows a page (an image and its caption) in the
 // given GUI group; a tap on it removes it and isDone() turns true.
-using UnityEngine;
-using System.Collections.Generic;
 
 public class SequenceState_ShowImage
 {

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Alternates two callbacks; the interval is in milliseconds, the frame delta in seconds.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// On the tractor prefab (its collider on a child, as ObstacleBehaviour expects): while the player

@@ -1,6 +1,3 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// Crop kind; the values are the crop indices 0..3, the order of LaneController.coltureObjects and fruits.
 /// </summary>
