@@ -255,25 +255,24 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+		// Active objects only, as Unity's default.
+		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			List<T> found = new List<T>();
-			if (includeInactive || activeInHierarchy)
-				Collect(found, includeInactive);
+			if (activeInHierarchy)
+				Collect(found);
 			return found.ToArray();
 		}
 
-		void Collect<T>(List<T> found, bool includeInactive) where T : Component
+		void Collect<T>(List<T> found) where T : Component
 		{
-			if (destroyed || !includeInactive && !activeSelfRaw)
+			if (destroyed || !activeSelfRaw)
 				return;
 			foreach (Component c in components)
 				if (c is T && !c.destroyed)
 					found.Add((T)c);
 			foreach (Transform child in transform.children)
-				child.gameObject.Collect(found, includeInactive);
+				child.gameObject.Collect(found);
 		}
 
 		// Delivered to every MonoBehaviour of the object (disabled ones too); never to inactive objects.

@@ -71,7 +71,6 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
-			wasDown = down;
 			typed = "";
 		}
 

@@ -45,15 +45,7 @@ namespace UnityEngine
 					}
 			}
 			else if (systemTypeInstance == typeof(GameObject) && File.Exists(file + ".json"))
-			{
-				GameObject g = Prefab.Build(file + ".json", path, key);
-				o = g;
-			}
-			else if (typeof(Component).IsAssignableFrom(systemTypeInstance))
-			{
-				GameObject g = Load(path, typeof(GameObject)) as GameObject;
-				o = g is null ? null : g.GetComponent(systemTypeInstance);
-			}
+				o = Prefab.Build(file + ".json", path, key);
 			return o;
 		}
 
