@@ -1,7 +1,9 @@
 // Unity engine stand-in: Resources.Load from the Resources folder copied beside the build output.
-// Prefabs are JSON files (shared/DESIGN.md section 3) built into GameObject assets (not live: no
-// Awake, no Update, not found by FindObjectOfType); textures are PNG files of which only the header
-// size is read; text assets are .txt/.json/.html files; audio clips are silent placeholders.
+// Prefabs are JSON files (a named object with its components and their fields, and its children;
+// "#Path" for an object inside the same prefab, "@Path" for another prefab) built into GameObject
+// assets (not live: no Awake, no Update, not found by FindObjectOfType); textures are PNG files of
+// which only the header size is read; text assets are .txt/.json/.html files; audio clips are
+// silent placeholders.
 using System;
 using System.Collections;
 using System.Collections.Generic;
