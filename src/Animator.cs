@@ -44,6 +44,8 @@ public class Animator : MonoBehaviour {
 	public void jumpToTrattore()
 	{		
 		Debug.Log("ANIM: jumptotrattore");
+		// Mount speed is reset to 1 because the dismount plays it at -1.
+		anim["jump_mount"].speed = 1f;
 		anim.CrossFade("jump_mount",0.3f,PlayMode.StopSameLayer);
 	}
 	
@@ -82,6 +84,9 @@ public class Animator : MonoBehaviour {
 	{
 		
 		Debug.Log("ANIM: jumpofftrattore queue jump -> run");
+		// The mount clip plays backwards from its end, with the run clip queued after it.
+		anim["jump_mount"].speed = -1f;
+		anim["jump_mount"].time = anim["jump_mount"].length;
 		anim.Play("jump_mount");
 		anim.Play("run_weapon",AnimationPlayMode.Queue);
 	}

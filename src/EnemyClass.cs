@@ -131,6 +131,7 @@ public class EnemyClass : MonoBehaviour {
         else
         {
             actualDisplacement = startingPoint;
+            vel = Vector3.zero;
             displacement = displacements[Random.Range(0, displacements.Length)];
             shake = shakes[Random.Range(0, shakes.Length)];
         }

@@ -177,8 +177,8 @@ public class EvilGuiText : EvilGuiComponent
     protected override void _onFocus()
     {
         InputDirector.getFocus("EvilGuiText_" + name);
-        // Every focus opens a new on-screen keyboard, which starts empty.
-        virtualKeyboard = TouchScreenKeyboard.Open(String.Empty, TouchScreenKeyboardType.Default, false, false, false, true);
+        // Every focus opens a new on-screen keyboard, which starts from the text already held.
+        virtualKeyboard = TouchScreenKeyboard.Open(text, TouchScreenKeyboardType.Default, false, false, false, true);
     }
 
     protected override void _onLostFocus()

@@ -45,8 +45,8 @@ public class FruitBehaviour : MonoBehaviour {
             return;
         }
         
-        // A world position plus height is stored and is later assigned as a local position.
-        graphicsStartPos = graphics.transform.position + new Vector3(0, height, 0);
+        // The graphics' local position plus height, which Update assigns as a local position.
+        graphicsStartPos = graphics.transform.localPosition + new Vector3(0, height, 0);
 	}
 	
 	private void Update()

@@ -118,8 +118,7 @@ public class GamePlayManager : MonoBehaviour {
 		playerClass = playerUnit.gameObject.GetComponent<PlayerClass>();
 		gameLaneController.player = playerUnit.gameObject;
 		trackState = trackStateType.apple;
-		// The crop is picked twice; only this first pick reaches the lane controller, the later
-		// one only changes currentCultura.
+		// The crop is picked twice; the later pick is the one this match's lane controller keeps.
 		currentCultura = UnityEngine.Random.Range(0, 4);
 		LaneController.Self.SetCurrentColture(currentCultura);
 		
@@ -131,6 +130,7 @@ public class GamePlayManager : MonoBehaviour {
 		difficultyIndex = 0;
 		
 		currentCultura = UnityEngine.Random.Range(0, 4);
+		gameLaneController.SetCurrentColture(currentCultura);
 		
 		setDifficulty(difficultyIndex);
 		

@@ -17,6 +17,11 @@ public class State_GameOver : State
 	private GameObject demoBlueprint;
 	private GameObject demo;
 	
+	/// <summary>
+	/// Guards against a second tap starting a second transition; cleared in resetState.
+	/// </summary>
+	private bool leaving;
+	
 	public State_GameOver ()
 	{
 
@@ -29,7 +34,7 @@ public class State_GameOver : State
 	
 	public override void resetState()
 	{
-		
+		leaving = false;
 	}
 
 	public override void onStateEnter()
@@ -151,6 +156,9 @@ public class State_GameOver : State
 	
 	public void goToState(string stateName)
 	{
+		if(leaving) return;
+		leaving = true;
+		
 		EvilCameraManager.Self.FadeOutColor(Color.black, 2, EasingType.Linear);
 		destroyGUI().setOnEasingComplete(
 			delegate() {     

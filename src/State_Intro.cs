@@ -126,7 +126,7 @@ public class State_Intro : State
 
 		seq1.queue(6f);
 		
-		seq1.queue(dialog3.backGround.sizeTo(new Vector2(0.2f, dialog2.backGround.h), 0.3f, EasingType.InOutCubic), true);
+		seq1.queue(dialog3.backGround.sizeTo(new Vector2(0.2f, dialog3.backGround.h), 0.3f, EasingType.InOutCubic), true);
 		seq1.queue(dialog3.dialog.disappear(0.2f), true);
 		
 		

@@ -20,6 +20,7 @@ public class State_MainMenu : State
 	/// </summary>
 	private bool starting;
 	private bool crediting;
+	private bool optioning;
 	
 	public State_MainMenu ()
 	{
@@ -40,6 +41,7 @@ public class State_MainMenu : State
 	{
 		crediting = false;
 		starting = false;
+		optioning = false;
 	}
 
 	public override void onStateEnter()
@@ -197,6 +199,8 @@ public class State_MainMenu : State
 	
 	public void options_CB    (Vector3 pos, EvilGuiComponent sender)
 	{
+		if(optioning) return;
+		optioning = true;
 		
 		goToState("Options");
 	}

@@ -44,6 +44,7 @@ public class GameOverTests : MatchTest
 		GameHost.Wait(3);
 		LaneController demo = (LaneController)Object.FindObjectOfType(typeof(LaneController));
 		Click("Reply");
+		Click("Menu");	// a second tap while the first leaves is not taken
 		GameHost.Wait(0.5f);
 		Assert.Equal("GameOver", GameHost.State().Split(' ')[0]);
 		Assert.Contains("GAMEOVER.Reply", GameHost.Gui());

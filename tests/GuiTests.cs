@@ -72,6 +72,10 @@ public class GuiTests : GameTest
 		Assert.Equal(new[] { "onUpArrow", "onDownArrow", "onPressEnter" }, fired);
 		GameHost.Type("x");
 		Assert.Equal("abcde", t.labelScript.text);
+		// Focused again, the on-screen keyboard starts from the text it holds.
+		Click("name");
+		GameHost.Key("Backspace");
+		Assert.Equal("abcd", t.text);
 	}
 
 	[Fact]

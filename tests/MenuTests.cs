@@ -77,7 +77,9 @@ public class MenuTests : GameTest
 		Boot("MainMenu");
 		GameHost.Wait(1);
 		Click("Button_1");
+		Click("Button_1");	// a double tap changes the state once
 		GameHost.Wait(2);
+		Assert.Single(printed.ToString().Split("Entering 'State_Options'").Skip(1));
 		Assert.Equal(T("MENU_MUSIC") + " 8", ((EvilGuiLabel)C("Button_0")).text);
 		for (int i = 0; i < 3; i++)
 			Click("musicup");

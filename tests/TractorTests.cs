@@ -41,6 +41,10 @@ public class TractorTests : MatchTest
 		GameHost.Wait(fruit.lifeTime + 0.2f);
 		Assert.All(particles, p => Assert.True(p == null));
 		Assert.False(fruit.renderers[0].enabled);
+		// A fruit made away from the origin floats over its own place.
+		GameObject made = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Units/Mela", typeof(GameObject)), new Vector3(5, 0, 50), Quaternion.identity);
+		GameHost.Wait(0.1f);
+		Assert.InRange((made.transform.FindChild("Graphics").position - new Vector3(5, 1.2f, 50)).magnitude, 0, 0.11f);
 	}
 
 	// Spawn time shortened (the level kept); returns the tractor once the player has mounted it.
