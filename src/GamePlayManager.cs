@@ -243,9 +243,9 @@ public class GamePlayManager : MonoBehaviour {
 	public static void addLevel( float speed
 	                     , int obstacles
 	                     , int fruit
-	                     , float lepifd
+	                     , float lepidottero
 	                     , float uova
-	                     , float tipid
+	                     , float tripide
 	                     , float cocciniglia
 	                     , float coccinella)
 	{
@@ -256,11 +256,11 @@ public class GamePlayManager : MonoBehaviour {
 		// A frequency of 0 or less adds no entry for that insect. Otherwise the frequency scales
 		// the batch ceiling, e.g. 0.3 * 8 rounds to 2, and because the bound is exclusive each
 		// batch then holds exactly 1 insect.
-		if (lepifd > 0)
+		if (lepidottero > 0)
 		{
-			diff.addInsect(trackStateType.apple, "Lepidottero", 3, 6, 1, Mathf.RoundToInt(8*lepifd));
-			diff.addInsect(trackStateType.grapes, "Lepidottero", 3, 6, 1, Mathf.RoundToInt(8*lepifd));
-			diff.addInsect(trackStateType.peaces, "Lepidottero", 3, 6, 1, Mathf.RoundToInt(5*lepifd));
+			diff.addInsect(trackStateType.apple, "Lepidottero", 3, 6, 1, Mathf.RoundToInt(8*lepidottero));
+			diff.addInsect(trackStateType.grapes, "Lepidottero", 3, 6, 1, Mathf.RoundToInt(8*lepidottero));
+			diff.addInsect(trackStateType.peaces, "Lepidottero", 3, 6, 1, Mathf.RoundToInt(5*lepidottero));
 		}
 		if (uova > 0)
 		{
@@ -268,9 +268,9 @@ public class GamePlayManager : MonoBehaviour {
 			diff.addInsect(trackStateType.grapes, "UovoLepidottero", 5, 9, 1, Mathf.RoundToInt(6*uova));
 			diff.addInsect(trackStateType.peaces, "UovoLepidottero", 5, 9, 1,  Mathf.RoundToInt(6*uova));
 		}
-		if (tipid > 0)
+		if (tripide > 0)
 		{
-			diff.addInsect(trackStateType.peaces, "Tripide", 2, 8, 1,  Mathf.RoundToInt(6*tipid));
+			diff.addInsect(trackStateType.peaces, "Tripide", 2, 8, 1,  Mathf.RoundToInt(6*tripide));
 		}
 		if (cocciniglia > 0)
 		{
@@ -298,9 +298,9 @@ public class GamePlayManager : MonoBehaviour {
 			0.13f,  // speed
 			15, // obstacles
 			4,  // fruit
-			0.3f,  // lepdottero frequency
+			0.3f,  // lepidottero frequency
 			0,  // uova frequency
-			0,  // tipide frequency
+			0,  // tripide frequency
 			0,  // cochiniglie frequency
 			0.8f // coccinelle frequency
 		);
@@ -310,9 +310,9 @@ public class GamePlayManager : MonoBehaviour {
 			0.15f,  // speed
 			13, // obstacles
 			6,  // fruit
-			0.3f,  // lepdottero frequency
+			0.3f,  // lepidottero frequency
 			0,  // uova frequency
-			0.3f,  // tipide frequency
+			0.3f,  // tripide frequency
 			0,  // cochiniglie frequency
 			0.6f // coccinelle frequency
 		);
@@ -321,9 +321,9 @@ public class GamePlayManager : MonoBehaviour {
 			0.16f,  // speed
 			12, // obstacles
 			8,  // fruit
-			0.3f,  // lepdottero frequency
+			0.3f,  // lepidottero frequency
 			0.4f,  // uova frequency
-			0.3f,  // tipide frequency
+			0.3f,  // tripide frequency
 			0,  // cochiniglie frequency
 			0.6f // coccinelle frequency
 		);
@@ -332,9 +332,9 @@ public class GamePlayManager : MonoBehaviour {
 			0.18f,  // speed
 			12, // obstacles
 			8,  // fruit
-			0.3f,  // lepdottero frequency
+			0.3f,  // lepidottero frequency
 			0.6f,  // uova frequency
-			0.3f,  // tipide frequency
+			0.3f,  // tripide frequency
 			0.4f,  // cochiniglie frequency
 			0.6f // coccinelle frequency
 		);
@@ -343,9 +343,9 @@ public class GamePlayManager : MonoBehaviour {
 			0.2f,  // speed
 			12, // obstacles
 			8,  // fruit
-			0.6f,  // lepdottero frequency
+			0.6f,  // lepidottero frequency
 			0.6f,  // uova frequency
-			0.3f,  // tipide frequency
+			0.3f,  // tripide frequency
 			0.4f,  // cochiniglie frequency
 			0.6f // coccinelle frequency
 		);
@@ -354,9 +354,9 @@ public class GamePlayManager : MonoBehaviour {
 			0.2f,  // speed
 			12, // obstacles
 			8,  // fruit
-			0.6f,  // lepdottero frequency
+			0.6f,  // lepidottero frequency
 			0.7f,  // uova frequency
-			0.6f,  // tipide frequency
+			0.6f,  // tripide frequency
 			0.6f,  // cochiniglie frequency
 			0.6f // coccinelle frequency
 		);
@@ -365,9 +365,9 @@ public class GamePlayManager : MonoBehaviour {
 			0.22f,  // speed
 			12, // obstacles
 			8,  // fruit
-			0.9f,  // lepdottero frequency
+			0.9f,  // lepidottero frequency
 			0.7f,  // uova frequency
-			0.7f,  // tipide frequency
+			0.7f,  // tripide frequency
 			0.8f,  // cochiniglie frequency
 			0.8f // coccinelle frequency
 		);
@@ -536,8 +536,8 @@ public class GamePlayManager : MonoBehaviour {
 				int batch = UnityEngine.Random.Range(inf.insectsMin, inf.insectsMax);
 				for(int i=0; i<batch; i++)
 				{
-					GameUnit go = GameUnitFactory.instantiateGameUnit(inf.insectID);
-					go.gameObject.GetComponent<EnemyClass>().spawn();
+					GameUnit unit = GameUnitFactory.instantiateGameUnit(inf.insectID);
+					unit.gameObject.GetComponent<EnemyClass>().spawn();
 				}
 				timer[inf.insectID] = UnityEngine.Random.Range(inf.timeoutMin, inf.timeoutMax);
 			}

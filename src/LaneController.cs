@@ -510,10 +510,10 @@ public class LaneController : MonoBehaviour
         }
         else
         {
-            float _jump = activeCCs[currentTile].pathscripts[currentLane].easingTime;
+            float _easingTime = activeCCs[currentTile].pathscripts[currentLane].easingTime;
             currentPlayerOffset += Time.deltaTime *      // per step in curva
                                    globalPlayerSpeed *   // per globalPlayerMulSpeed
-                                   _jump * globalSpeedMUL / // per speed in currentchunk
+                                   _easingTime * globalSpeedMUL / // per speed in currentchunk
                                    activeCCs[currentTile].pathscripts[currentLane].splineLenght; // per lunghezza spline
         }
     }
@@ -558,9 +558,9 @@ public class LaneController : MonoBehaviour
         player.transform.position = currentPlayerPos;        
         oldPlayerPos = player.transform.position;
         currentPlayerVect = activeCCs[currentTile].splines[currentLane].Velocity(currentPlayerOffset);
-        Quaternion _oldrot = Quaternion.LookRotation(currentPlayerVect);
+        Quaternion _wantedRot = Quaternion.LookRotation(currentPlayerVect);
         // Rotation eases toward the spline direction at a rate scaled by frame time.
-        currentRotQuat = Quaternion.Slerp(currentRotQuat, _oldrot, Time.deltaTime * 10);
+        currentRotQuat = Quaternion.Slerp(currentRotQuat, _wantedRot, Time.deltaTime * 10);
 
         player.transform.rotation = currentRotQuat;
     }
@@ -888,26 +888,26 @@ public class LaneController : MonoBehaviour
                 
             // -1 means no tractor lane; otherwise a random lane 0..2 is passed to all three calls
             // below.
-            int _lanetato = -1;
+            int _laneTrattore = -1;
             
             if (spawnTrattore)
-                _lanetato = Random.Range(0, 3);  
+                _laneTrattore = Random.Range(0, 3);  
          
             // Called once for each lane, 0, 1 and 2.
             _chunkData.cc.CreateObstaclesAndFruit(  maxObstaclePoints, 
                                                     obstacleRarity_0_n, 
                                                     fruitRarity_0_n, 
-                                                    _lanetato, 0 );
+                                                    _laneTrattore, 0 );
                                                           
             _chunkData.cc.CreateObstaclesAndFruit(  maxObstaclePoints, 
                                                     obstacleRarity_0_n, 
                                                     fruitRarity_0_n,        
-                                                    _lanetato, 1 );
+                                                    _laneTrattore, 1 );
             
             _chunkData.cc.CreateObstaclesAndFruit(  maxObstaclePoints, 
                                                     obstacleRarity_0_n,
                                                     fruitRarity_0_n, 
-                                                    _lanetato, 2 );   
+                                                    _laneTrattore, 2 );   
           
             
         }
