@@ -159,9 +159,7 @@ public class GamePlayManager : MonoBehaviour {
 		if (!resistenze[enemyID].ContainsKey(weaponID))
 		resistenze[enemyID][weaponID] = 0;
 		
-		int tmp = resistenze[enemyID][weaponID];
-		tmp++;
-		resistenze[enemyID][weaponID] = tmp;
+		resistenze[enemyID][weaponID]++;
 		
 		return;
 	}
@@ -181,14 +179,12 @@ public class GamePlayManager : MonoBehaviour {
 		int max = 0;
 		int max2 = 0;
 		string target = string.Empty;
-		string oldTarget = string.Empty;
 		// Ties keep the first key reached, since only a strictly greater count replaces the
 		// target.
 		foreach(KeyValuePair<string, int> kv in resistenze[enemyID])
 		{
 			if (kv.Value > max)
 			{
-				oldTarget = target;
 				max2 = max;
 				target = kv.Key;
 				max = kv.Value;
@@ -199,7 +195,7 @@ public class GamePlayManager : MonoBehaviour {
 		
 		if (target == weaponID && max > resistenceSteps)
 		{
-			res = Mathf.Clamp(1/((((float)max)-((float)max2))/5), 0.3f, 1);
+			res = Mathf.Clamp(1/(((float)max - max2)/5), 0.3f, 1);
 		}
 		return res;
 	}
@@ -217,12 +213,10 @@ public class GamePlayManager : MonoBehaviour {
 		int max = 0;
 		int max2 = 0;
 		string target = string.Empty;
-		string oldTarget = string.Empty;
 		foreach(KeyValuePair<string, int> kv in resistenze[enemyID])
 		{
 			if (kv.Value > max)
 			{
-				oldTarget = target;
 				max2 = max;
 				target = kv.Key;
 				max = kv.Value;
@@ -233,7 +227,7 @@ public class GamePlayManager : MonoBehaviour {
 		
 		if (max > resistenceSteps && target != string.Empty)
 		{
-			res = Mathf.Clamp(1/((((float)max)-((float)max2))/5), 0.3f, 1);
+			res = Mathf.Clamp(1/(((float)max - max2)/5), 0.3f, 1);
 		}
 		if (res < 1)
 		return target;
@@ -520,9 +514,7 @@ public class GamePlayManager : MonoBehaviour {
 		if (!currentDifficulty.insects.ContainsKey(ts))
 		return;
 		
-		List<InsectFrequency> insectList =(currentDifficulty.insects[ts]);
-		
-		foreach(InsectFrequency inf in insectList)
+		foreach(InsectFrequency inf in currentDifficulty.insects[ts])
 		{
 			// The timer is keyed by insect ID, so the same insect on different crops shares one
 			// countdown that carries over when the crop changes.

@@ -42,8 +42,7 @@ public class InGameStore
 			return;
 		}
 		Debug.Log("Adding Object " + storeID);
-		InGameStoreObject ob = new InGameStoreObject(storeID, factoryID, cost, quantity);
-		storeObjects[storeID] = ob;
+		storeObjects[storeID] = new InGameStoreObject(storeID, factoryID, cost, quantity);
 	}
 	
 	/// <summary>

@@ -640,8 +640,6 @@ public class LaneController : MonoBehaviour
     /// <param name="_name">_name.</param>
     chunkData GetCDFromList(List<chunkData> _list, string _name)
     {
-        chunkData _chunkdata = null;
-
         for (int i = 0; i < _list.Count; i++)
         {
             if (_list[i].gameObj.name == _name)
@@ -649,7 +647,7 @@ public class LaneController : MonoBehaviour
                 return _list[i];
             }
         }
-        return _chunkdata;
+        return null;
     }
 
     /// <summary>
@@ -660,9 +658,7 @@ public class LaneController : MonoBehaviour
     /// <param name="_activate">_activate.</param>
     chunkData MyGetChunkFromPooler( GameObject _obj, bool _activate)
     {
-        chunkData _chunkdata = null;
-        
-        _chunkdata = GetCDFromList(idleChunksPooler, _obj.name);
+        chunkData _chunkdata = GetCDFromList(idleChunksPooler, _obj.name);
 
         if (_chunkdata != null)
         {

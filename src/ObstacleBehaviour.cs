@@ -58,7 +58,7 @@ public class ObstacleBehaviour : MonoBehaviour {
 
             GamePlayManager.playerClass.bonus(_gc.gameUnit);
             
-            ((other.gameObject.transform.parent)).gameObject.SendMessage("OnPickUp",SendMessageOptions.DontRequireReceiver);
+            other.transform.parent.gameObject.SendMessage("OnPickUp",SendMessageOptions.DontRequireReceiver);
             
             // Without an explosion effect the bonus still applies, but the obstacle stays visible.
             if(explosionEffect != null)

@@ -70,8 +70,8 @@ public class State_Options : State
 		// the arrow images attached below change them.
 		buttons.Add(new GameMenuButton(cat["MENU_MUSIC"]+" "+music_vol,null));
 		buttons.Add(new GameMenuButton(cat["MENU_EFFECTS"]+" "+sfx_vol,null));
-		buttons.Add(new GameMenuButton(cat["MENU_DISCLAIMER"],new EvilGuiComponent.EvilGuiEvent(disclaimer)));
-		buttons.Add(new GameMenuButton(cat["MENU_BACK"],new EvilGuiComponent.EvilGuiEvent(back_CB)));
+		buttons.Add(new GameMenuButton(cat["MENU_DISCLAIMER"],disclaimer));
+		buttons.Add(new GameMenuButton(cat["MENU_BACK"],back_CB));
 
 		mainMenu = new SimpleGameMenu("MainMenu",buttons);
 		mainMenu.draw();
@@ -98,10 +98,10 @@ public class State_Options : State
 		btnSfxDown.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		btnSfxUp.setCoordsType(EvilGuiComponent.CoordsType.Relative);
 		
-		btnMusicDown.registerDelegate("onMouseUp",new EvilGuiComponent.EvilGuiEvent(musicDown));
-		btnMusicUp.registerDelegate("onMouseUp",new EvilGuiComponent.EvilGuiEvent(musicUp));
-		btnSfxDown.registerDelegate("onMouseUp",new EvilGuiComponent.EvilGuiEvent(sfxDown));
-		btnSfxUp.registerDelegate("onMouseUp",new EvilGuiComponent.EvilGuiEvent(sfxUp));
+		btnMusicDown.registerDelegate("onMouseUp",musicDown);
+		btnMusicUp.registerDelegate("onMouseUp",musicUp);
+		btnSfxDown.registerDelegate("onMouseUp",sfxDown);
+		btnSfxUp.registerDelegate("onMouseUp",sfxUp);
 	}
 	
 	public void musicDown(Vector3 pos, EvilGuiComponent sender)

@@ -31,7 +31,7 @@ public class State_Store : State
     
     EvilLogger.log("Entering 'State_Store' State");
     createGUI();
-    store= new InGameStoreGUI("defaultStore", "Store", null, new EvilGuiComponent.EvilGuiEvent (next_CB), new EvilGuiComponent.EvilGuiEvent (back_CB));
+    store= new InGameStoreGUI("defaultStore", "Store", null, next_CB, back_CB);
     store.drawGui();
     string pth = "file:///android_asset/" + GameOptions.Self.disclaimer +"_"+Application.systemLanguage.ToString()+".html";
 EtceteraAndroid.showWebView(pth);
@@ -59,7 +59,7 @@ EtceteraAndroid.showWebView(pth);
     // A match cannot start with no weapon slots; a warning modal is shown and the state stays on
     // the store.
     if (PlayerProfileManager.currentPlayer.inventory ["Weapons"].slotsCount == 0) {
-      GuiHelper.modalWindow ("NEGOZIO", CatalogManager.Self ["STORE_WARNING"], new string[]{ "ok" }, new EvilGuiComponent.EvilGuiEvent[]{ new EvilGuiComponent.EvilGuiEvent (closeModal) });
+      GuiHelper.modalWindow ("NEGOZIO", CatalogManager.Self ["STORE_WARNING"], new string[]{ "ok" }, new EvilGuiComponent.EvilGuiEvent[]{ closeModal });
     } else {
       if (!playPressed) {
         Debug.Log ("Press");
