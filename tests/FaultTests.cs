@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: the suspected faults that gave wrong results, each through the job that shows it, and the
-// player's animations and BestiaBlink.
+// Results that went wrong before, each through the screen or match that shows it, and the player's
+// animations and BestiaBlink.
 public class FaultTests : GameTest
 {
 	static LaneController lc { get { return GamePlayManager.gameLaneController; } }

@@ -3,8 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the first commit's GUI components and GuiHelper on the real EvilGui, and the GUI rules
-// the menu jobs rest on.
+// The game's GUI components and GuiHelper on the real EvilGui, and the GUI rules the menus rest on.
 public class GuiTests : GameTest
 {
 	const float K = 200f / 480f;	// GUI pixels to mesh units

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the menu screens, clicked through from the start as a new user would.
+// The menu screens, clicked through from the start as a new user would.
 public class MenuTests : GameTest
 {
 	readonly TextWriter console = Console.Out;
